@@ -19,12 +19,13 @@ public class VliftTrig : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Matching the player tag currently has no effect.
+	/// Turns on the assigned platform when the player enters.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other)
 	{
 		if (other.tag == "Player")
 		{
+			PlatformToActivate.gameObject.SetActive(true);
 		}
 	}
 }
