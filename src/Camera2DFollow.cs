@@ -16,8 +16,8 @@ public class Camera2DFollow : MonoBehaviour
 	public float limBottom; 	//bottom boundary for camera.
 
 	/// <summary>
-	/// These hold half of orthographicSize-based extents, and the camera is kept this far inside
-	/// each level limit.
+	/// These hold the view's half-extents (orthographicSize is half the view's height), and the
+	/// camera is kept this far inside each level limit.
 	/// </summary>
 	private float halfWidth;	//half the width of our camera view shape
 	private float halfHeight;	//half the height of our camera view shape
@@ -29,8 +29,8 @@ public class Camera2DFollow : MonoBehaviour
 	void Start () 
 	{
 		//calculates the half-width and half-height of the camera
-		halfWidth = Camera.main.orthographicSize * Camera.main.aspect / 2;
-		halfHeight = Camera.main.orthographicSize / 2;
+		halfWidth = Camera.main.orthographicSize * Camera.main.aspect;
+		halfHeight = Camera.main.orthographicSize;
 	}
 	
 	// is called one per frame

@@ -32,7 +32,7 @@ public class JobTests
 		Assert.Equal(z, v.z, 3);
 	}
 
-	// 1: orthographicSize 4 at 800 × 600 gives halfWidth 2.667 and halfHeight 2
+	// 1: orthographicSize 4 at 800 × 600 gives halfWidth 5.333 and halfHeight 4
 	static Vector3 Follow(float x, float y, float left, float right, float top, float bottom)
 	{
 		GameObject player = Make("Player", "Player");
@@ -59,13 +59,13 @@ public class JobTests
 	[Fact]
 	public void CameraStaysInsideTheRightAndBottomLimits()
 	{
-		Near(10 - 2.667f, -10 + 2, -10, Follow(50, -50, -100, 10, 100, -10));
+		Near(10 - 5.333f, -10 + 4, -10, Follow(50, -50, -100, 10, 100, -10));
 	}
 
 	[Fact]
 	public void CameraInANarrowShortLevelKeepsLeftAndTop()
 	{
-		Near(0 + 2.667f, 1 - 2, -10, Follow(0.5f, 0.5f, 0, 1, 1, 0));
+		Near(0 + 5.333f, 1 - 4, -10, Follow(0.5f, 0.5f, 0, 1, 1, 0));
 	}
 
 	// 2
