@@ -83,14 +83,14 @@ public class PlatformerCharacter2D : MonoBehaviour
 		}
 
 		//In order to transition our animations to idle when we are not pressing the left key, we need this.
-		if (Input.GetKeyUp ("a") || Input.GetKeyUp ("left")) 
+		if (!Input.GetKey ("a") && !Input.GetKey ("left")) 
 		{
 			//Sets our playerAnimation state to idle.
 			anim.SetBool ("a", false);
 		}
 		
 		//Here, we set it to idle when we aren't pressing our right key anymore.
-		if (Input.GetKeyUp ("d") || Input.GetKeyUp ("right"))
+		if (!Input.GetKey ("d") && !Input.GetKey ("right"))
 		{
 			//Sets our playerAnimation state to idle.
 			anim.SetBool ("d", false);

@@ -128,6 +128,15 @@ public class JobTests
 		Input.Release("left");
 		player.gameObject.SendMessage("FixedUpdate");
 		Assert.False(player.anim.GetBool("a"));
+		// a key let go on a frame with no physics step still clears the flag
+		Time.frameCount++;
+		Input.Press("d");
+		player.gameObject.SendMessage("FixedUpdate");
+		Assert.True(player.anim.GetBool("d"));
+		Input.Release("d");
+		Time.frameCount++;
+		player.gameObject.SendMessage("FixedUpdate");
+		Assert.False(player.anim.GetBool("d"));
 	}
 
 	[Fact]

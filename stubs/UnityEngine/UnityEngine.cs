@@ -294,19 +294,18 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<string> held = new HashSet<string>();
-		static readonly Dictionary<string, int> downFrame = new Dictionary<string, int>(), upFrame = new Dictionary<string, int>();
+		static readonly Dictionary<string, int> downFrame = new Dictionary<string, int>();
 		public static Vector3 mousePosition;	// in screen pixels, set by the host
 
 		public static bool GetKey(string key) => held.Contains(key);
 		public static bool GetKeyDown(string key) => downFrame.TryGetValue(key, out int frame) && frame == Time.frameCount;
-		public static bool GetKeyUp(string key) => upFrame.TryGetValue(key, out int frame) && frame == Time.frameCount;
 		public static bool anyKey => held.Count > 0;
 
 		// the host presses and releases keys
 		public static void Press(string key) { held.Add(key); downFrame[key] = Time.frameCount; }
-		public static void Release(string key) { held.Remove(key); upFrame[key] = Time.frameCount; }
+		public static void Release(string key) => held.Remove(key);
 
-		internal static void Reset() { held.Clear(); downFrame.Clear(); upFrame.Clear(); mousePosition = default; }
+		internal static void Reset() { held.Clear(); downFrame.Clear(); mousePosition = default; }
 	}
 
 	public static class Time
