@@ -46,13 +46,10 @@ public class PlatformerCharacter2D : MonoBehaviour
 			//Sets our playerAnimation state to walking left.
 			anim.SetBool ("a", true);
 
-			//Finds our character's location.
-			Vector3 cameraLoc = transform.position;
-			
 			//Checks to see if our current character's location is greater than the left of the camera view.
 			//If so, the player is allowed to walk left. If not, the player cannot move beyond the camera, 
 			//so they cannot walk offscreen.
-			if (cameraLoc.x > Camera.main.collider2D.bounds.min.x) 
+			if (transform.position.x > Camera.main.collider2D.bounds.min.x) 
 			{
 				//Move the character to the left by our speed amount along our deltaTime, which is our computer's frame time.
 				transform.Translate (-speed * Time.deltaTime, 0, 0);
@@ -69,12 +66,10 @@ public class PlatformerCharacter2D : MonoBehaviour
 			//Sets our playerAnimation state to walking right.
 			anim.SetBool ("d", true);
 			
-			Vector3 cameraLoc = transform.position;
-			
 			//Checks to see if our current character's location is less than the right of the camera view.
 			//If so, the player is allowed to walk right. If not, the player cannot move beyond the camera, 
 			//so they cannot walk offscreen.
-			if (cameraLoc.x < Camera.main.collider2D.bounds.max.x) 
+			if (transform.position.x < Camera.main.collider2D.bounds.max.x) 
 			{
 				//Move the character to the right by our speed amount along our deltaTime, which is our computer's frame time.
 				transform.Translate (speed * Time.deltaTime, 0, 0);
