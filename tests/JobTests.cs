@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One short test for each job in ../shared/jobs.md, then the branches it rests on. Each test does
+// One short test for each job of the game, then the branches it rests on. Each test does
 // the engine's part: it makes the objects, adds the scripts and sends their messages.
 public class JobTests
 {
@@ -32,7 +32,7 @@ public class JobTests
 		Assert.Equal(z, v.z, 3);
 	}
 
-	// 1: orthographicSize 4 at 800 × 600 gives halfWidth 5.333 and halfHeight 4
+	// orthographicSize 4 at 800 × 600 gives halfWidth 5.333 and halfHeight 4
 	static Vector3 Follow(float x, float y, float left, float right, float top, float bottom)
 	{
 		GameObject player = Make("Player", "Player");
@@ -68,7 +68,6 @@ public class JobTests
 		Near(0 + 5.333f, 1 - 4, -10, Follow(0.5f, 0.5f, 0, 1, 1, 0));
 	}
 
-	// 2
 	[Fact]
 	public void ParallaxMovesEachLayerByItsDepth()
 	{
@@ -90,7 +89,7 @@ public class JobTests
 		Assert.Equal(new Vector3(1, 1, 2), far.transform.position);
 	}
 
-	// 3 and 4: the player, and the main camera whose collider spans x -10 to 10
+	// the player, and the main camera whose collider spans x -10 to 10
 	static PlatformerCharacter2D Player()
 	{
 		GameObject cam = Make("Main Camera", "MainCamera");
@@ -184,7 +183,7 @@ public class JobTests
 		Assert.Equal(5, player.rigidbody2D.velocity.y);
 	}
 
-	// 5: distance 1, speed 2, and deltaTime 0.5 moves 1 a frame
+	// distance 1, speed 2, and deltaTime 0.5 moves 1 a frame
 	static cs_platformmov Mover(int direction)
 	{
 		Time.unscaledDeltaTime = 0.5f;
@@ -253,7 +252,6 @@ public class JobTests
 		Assert.Equal(new Vector3(1, 1, 0), player.transform.position);
 	}
 
-	// 6
 	[Fact]
 	public void HiddenPlatformAppearsWhenThePlayerTouchesIt()
 	{
@@ -264,7 +262,6 @@ public class JobTests
 		Assert.True(platform.renderer.enabled);
 	}
 
-	// 7
 	[Fact]
 	public void SwitchTurnsItsPlatformOn()
 	{
@@ -276,7 +273,6 @@ public class JobTests
 		Assert.True(bridge.activeSelf);
 	}
 
-	// 8
 	[Fact]
 	public void LiftTriggerTurnsItsPlatformOnForThePlayerOnly()
 	{
@@ -290,7 +286,6 @@ public class JobTests
 		Assert.True(lift.activeSelf);
 	}
 
-	// 9
 	[Fact]
 	public void HazardKillsThePlayerThenReloadsTheLevel()
 	{
@@ -314,7 +309,6 @@ public class JobTests
 		Assert.Equal(1, Application.loadedLevel);
 	}
 
-	// 10
 	[Fact]
 	public void GoalLoadsTheNextLevelAndTheLastGoesToLevelZero()
 	{
@@ -329,7 +323,6 @@ public class JobTests
 		}
 	}
 
-	// 11
 	[Fact]
 	public void MenuMakesOneGameControllerThatOutlivesLoads()
 	{
@@ -350,7 +343,6 @@ public class JobTests
 		Assert.Single(Object.FindObjectsOfType<gameController>());
 	}
 
-	// 12
 	static GameObject Controller(string level)
 	{
 		Application.levels = new[] { "mainMenu", "levelSelect", "level1" };
@@ -392,7 +384,6 @@ public class JobTests
 		}
 	}
 
-	// 13
 	[Fact]
 	public void ResumeClosesThePauseMenu()
 	{
@@ -404,7 +395,6 @@ public class JobTests
 		Assert.Equal(1, Time.timeScale);
 	}
 
-	// 14
 	[Fact]
 	public void ExitToMenuLoadsTheMainMenu()
 	{
@@ -416,7 +406,6 @@ public class JobTests
 		Assert.Equal(1, Time.timeScale);
 	}
 
-	// 15
 	[Fact]
 	public void GoToLevelLoadsItsLevel()
 	{
@@ -429,7 +418,6 @@ public class JobTests
 		Assert.Equal(1, Time.timeScale);
 	}
 
-	// 16
 	[Fact]
 	public void QuitEndsPlay()
 	{
@@ -439,7 +427,6 @@ public class JobTests
 		Assert.True(quit);
 	}
 
-	// 17
 	[Fact]
 	public void FairyFollowsTheMouse()
 	{
@@ -454,7 +441,6 @@ public class JobTests
 		Near(13.333f, 7.5f, 0, sprite.transform.position);
 	}
 
-	// 18
 	[Fact]
 	public void FairysLightShowsAndHidesSymbols()
 	{
@@ -483,7 +469,6 @@ public class JobTests
 		Assert.Equal(1, hiddenSprite.color.a);
 	}
 
-	// 19
 	[Fact]
 	public void SymbolAppearsWhenThePlayerEnters()
 	{
@@ -494,7 +479,6 @@ public class JobTests
 		Assert.True(symbol.renderer.enabled);
 	}
 
-	// 20
 	[Fact]
 	public void JumpTestPushesUpWhileAKeyIsHeld()
 	{
